@@ -136,8 +136,9 @@ namespace PasswordVault
         /// </summary>
         /// <param name="DataSetName"> Name for the dataset</param>
         /// <param name="SQLQuery"> Query to fill the dataset</param>
+        /// <param name="Values"> Values for the query's ? markers, in order</param>
         /// <returns></returns>
-        public static DataSet GetDataSet(string DataSetName, string SQLQuery)
+        public static DataSet GetDataSet(string DataSetName, string SQLQuery, params object[] Values)
         {
             // This local hides the static field of the same name. The finally block disposes only
             // this local command, while IssueNonQuery keeps using the static one.
@@ -202,7 +203,8 @@ namespace PasswordVault
 
                 if (_DBMS == 4)
                 {
-                    _SQLCommand.CommandText = SQLQuery;
+                    _SQLCommand.CommandText = NameMarkers(SQLQuery, Values);
+                    AddValues(_SQLCommand, Values);
                     _SQLCommand.Connection = _SQLConnection;
                     _SQLDataAdapter = new SqlDataAdapter();
                     _SQLDataAdapter.SelectCommand = _SQLCommand;
@@ -211,6 +213,7 @@ namespace PasswordVault
 				else if (_DBMS == 3 || _DBMS == 1)
                 {
                     _SQLStatement.CommandText = SQLQuery;
+                    AddValues(_SQLStatement, Values);
                     _SQLStatement.Connection = _ODBCConnection;
                     // The connection object can still exist after being closed, so it is reopened
                     // rather than rebuilt.
@@ -229,6 +232,7 @@ namespace PasswordVault
                 {
 
                     _OleDbCommand.CommandText = SQLQuery;
+                    AddValues(_OleDbCommand, Values);
                     _OleDbCommand.Connection = _OleDbConnection;
                     _OleDbDataAdapter = new OleDbDataAdapter();
                     _OleDbDataAdapter.SelectCommand = _OleDbCommand;
@@ -268,8 +272,9 @@ namespace PasswordVault
         /// Issues the given Non-query command, and returns the number of rows affected.
         /// </summary>
         /// <param name="NonQuery">Command to Issue</param>
+        /// <param name="Values"> Values for the command's ? markers, in order</param>
         /// <returns></returns>
-        public static int IssueNonQuery(string NonQuery)
+        public static int IssueNonQuery(string NonQuery, params object[] Values)
         {
 
             // Returns the driver's row count. It returns -1 when connecting fails, with no
@@ -291,7 +296,8 @@ namespace PasswordVault
                         }
                     }
 
-                    _SQLCommand = new SqlCommand(NonQuery);
+                    _SQLCommand = new SqlCommand(NameMarkers(NonQuery, Values));
+                    AddValues(_SQLCommand, Values);
                     _SQLCommand.Connection = _SQLConnection;
                     RowsAffected = _SQLCommand.ExecuteNonQuery();
                 }
@@ -318,6 +324,8 @@ namespace PasswordVault
                         _SQLStatement = _ODBCConnection.CreateCommand(); //Communcate to the database using the generic ODBCConnection and Command Objects
 
                     _SQLStatement.CommandText = NonQuery;
+                    _SQLStatement.Parameters.Clear();
+                    AddValues(_SQLStatement, Values);
                     RowsAffected = _SQLStatement.ExecuteNonQuery();
 
                 }
@@ -333,6 +341,7 @@ namespace PasswordVault
                         }
                     }
                     _OleDbCommand = new OleDbCommand(NonQuery);
+                    AddValues(_OleDbCommand, Values);
                     _OleDbCommand.Connection = _OleDbConnection;
                     RowsAffected = _OleDbCommand.ExecuteNonQuery();
 
@@ -348,6 +357,31 @@ namespace PasswordVault
             }
 
             return RowsAffected;
+        }
+
+        /// <summary>
+        /// Adds the values for a command's ? markers, in order.
+        /// </summary>
+        private static void AddValues(System.Data.Common.DbCommand Command, object[] Values)
+        {
+            for (int i = 0; i < Values.Length; i++)
+            {
+                System.Data.Common.DbParameter Parameter = Command.CreateParameter();
+                Parameter.ParameterName = "@p" + i;
+                Parameter.Value = Values[i];
+                Command.Parameters.Add(Parameter);
+            }
+        }
+
+        /// <summary>
+        /// SqlClient takes only named parameters: the ? markers become @p0, @p1, ... in order.
+        /// </summary>
+        private static string NameMarkers(string SQL, object[] Values)
+        {
+            if (Values.Length == 0)
+                return SQL;
+            int i = 0;
+            return System.Text.RegularExpressions.Regex.Replace(SQL, @"\?", m => "@p" + i++);
         }
 
         //Close all _DB connections which are open and dispose commands 

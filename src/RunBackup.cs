@@ -48,9 +48,9 @@ namespace PasswordVault
                 PVDatabase.CloseDB();
                 File.Copy(sourcePath, destPath, true);
                 sSql = new StringBuilder("Update PVSettings Set LastBackupDate = ");
-                sSql.Append(CommonUtilities.MakeIntFromDateTime(DateTime.Now));
+                sSql.Append(GlobalVariables.LastBackupDate = CommonUtilities.MakeIntFromDateTime(DateTime.Now));
                 sSql.Append(",LastBackupTime = ");
-                sSql.Append(CommonUtilities.MakeIntTimeFromDateTime(DateTime.Now));
+                sSql.Append(GlobalVariables.LastBackupTime = CommonUtilities.MakeIntTimeFromDateTime(DateTime.Now));
                 PVDatabase.IssueNonQuery(sSql.ToString());
             }
             catch (Exception e)

@@ -239,6 +239,7 @@ namespace PasswordVault
 
             if(_UserAdded)
             {
+                DialogResult = DialogResult.OK;
                 Close();
             }
                         

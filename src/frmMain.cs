@@ -335,7 +335,7 @@ namespace PasswordVault
                     txtPasswordExpires.Text = "NEVER";
                 else
                     txtPasswordExpires.Text = CommonUtilities.FormatDate(info.PasswordExpires.ToString());
-                
+                _ExpirationDateAsInt = info.PasswordExpires;
                 txtNotes.Text = info.Notes;
                 if (info.GroupID == 0)
                 {
