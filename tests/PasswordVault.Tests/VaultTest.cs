@@ -88,6 +88,7 @@ namespace PasswordVault.Tests
             frmMain main = null;
             (login ?? new Dialogs().On<frmLogin>(f => Click(f, "btnCancel_Click"))).Run(() => main = new frmMain());
             _mains.Add(main);
+            main.Show();
             return main;
         }
 
@@ -126,7 +127,8 @@ namespace PasswordVault.Tests
             return main;
         }
 
-        protected static void AddEntry(frmMain main, string description, string notes = "")
+        /// <summary>ADD NEW PASSWORD, fill the entry, do what else is given, then SAVE CHANGES.</summary>
+        protected static void AddEntry(frmMain main, string description, string notes = "", Action more = null)
         {
             Click(main, "btnAddNewPassword_Click");
             Enter(main, "txtDescription", description);
@@ -134,13 +136,35 @@ namespace PasswordVault.Tests
             Enter(main, "txtPassword", "secret-" + description);
             Enter(main, "txtAccountNumber", "1234");
             Enter(main, "txtNotes", notes);
+            if (more != null)
+                more();
             Click(main, "btnSaveChanges_Click");
+        }
+
+        /// <summary>SET EXPIRATION DATE: picks the day, or NEVER for null.</summary>
+        protected static void Choose(frmMain main, DateTime? day)
+        {
+            new Dialogs().On<frmChooseDate>(f =>
+            {
+                if (day == null)
+                {
+                    Click(f, "btnNever_Click");
+                    return;
+                }
+                Get<MonthCalendar>(f, "calDate").SetDate(day.Value);
+                Click(f, "btnOK_Click");
+            }).Run(() => Click(main, "btnSetExpirationDate_Click"));
         }
 
         protected static void Select(frmMain main, string description)
         {
-            foreach (ListViewItem item in Get<ListView>(main, "lstPasswords").Items)
-                item.Selected = item.Text == description;
+            ListView list = Get<ListView>(main, "lstPasswords");
+            list.SelectedItems.Clear();
+            foreach (ListViewItem item in list.Items)
+            {
+                if (item.Text == description)
+                    item.Selected = true;
+            }
         }
 
         protected static List<string> Listed(frmMain main)
