@@ -67,10 +67,10 @@ namespace PasswordVault.Tests
         public void QuotedValuePassesAsParameterUnchanged()
         {
             string name = "O'Brien \"family\" ?";
+            Assert.Equal(1, PVDatabase.IssueNonQuery("Insert Into PVGroups (GroupName) Values(?)", "FIRST"));
+            // The shared ODBC command keeps no value from the call before.
             Assert.Equal(1, PVDatabase.IssueNonQuery("Insert Into PVGroups (GroupName) Values(?)", name));
             Assert.Equal(name, Rows("Select GroupName from PVGroups Where GroupName = ?", name)[0]["GroupName"]);
-            // No value stays on the shared ODBC command for the next call.
-            Assert.Equal(1, PVDatabase.IssueNonQuery("Delete From PVGroups"));
         }
     }
 }

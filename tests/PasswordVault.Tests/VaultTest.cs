@@ -220,7 +220,7 @@ namespace PasswordVault.Tests
                 timer.Stop();
                 timer.Dispose();
             }
-            Assert.Empty(_unexpected);
+            Assert.True(_unexpected.Count == 0, "unexpected dialog(s): " + string.Join(" | ", _unexpected));
             Assert.True(_steps.Count == 0, _steps.Count + " dialog(s) did not open; messages: " + string.Join(" | ", Messages));
         }
 
