@@ -153,6 +153,7 @@ namespace PasswordVault
             this.AcceptButton = this.btnLogIn;
             this.AutoScaleDimensions = new System.Drawing.SizeF(9F, 16F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(293, 225);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnLogIn);

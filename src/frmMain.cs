@@ -336,6 +336,7 @@ namespace PasswordVault
                 else
                     txtPasswordExpires.Text = CommonUtilities.FormatDate(info.PasswordExpires.ToString());
                 _ExpirationDateAsInt = info.PasswordExpires;
+                
                 txtNotes.Text = info.Notes;
                 if (info.GroupID == 0)
                 {

@@ -203,7 +203,7 @@ namespace PasswordVault
             this.lblEnterZero.Name = "lblEnterZero";
             this.lblEnterZero.Size = new System.Drawing.Size(241, 23);
             this.lblEnterZero.TabIndex = 8;
-            this.lblEnterZero.Text = "ENTER ZERO TO TURN LOG OFF OFF";
+            this.lblEnterZero.Text = "ENTER ZERO FOR NO LOG OFF";
             this.lblEnterZero.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
             // btnSave
