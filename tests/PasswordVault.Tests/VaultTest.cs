@@ -48,6 +48,8 @@ namespace PasswordVault.Tests
                 main.Dispose();
             }
             PVDatabase.CloseDB();
+            Directory.SetCurrentDirectory(Path.GetTempPath());
+            Directory.Delete(Folder, true);
         }
 
         protected static T Get<T>(object form, string field)
