@@ -415,6 +415,9 @@ namespace PasswordVault
                 btnAddUser.Enabled = true;
                 btnSettings.Enabled = true;
                 btnBackup.Enabled = true;
+                btnAddNewPassword.Enabled = true;
+                btnEditUser.Enabled = true;
+                btnDeleteUser.Enabled = true;
             }
             return loggedIn;
         }
@@ -866,7 +869,8 @@ namespace PasswordVault
             if (GlobalVariables.IdleTimeout > 0)
                 ResetIdleTimer();
             PopulateGroups();
-            PopulatePasswordControls();
+            if (lstPasswords.SelectedItems.Count > 0)
+                PopulatePasswordControls();
         }
 
         private void btnBackup_Click(object sender, EventArgs e)

@@ -44,6 +44,34 @@ namespace PasswordVault.Tests
             Assert.Equal("PLEASE LOG IN", Text(main, "txtCurrentUser"));
         }
 
+        static void AssertUserButtonsOn(frmMain main)
+        {
+            foreach (string button in new[] { "btnAddNewPassword", "btnEditUser", "btnDeleteUser" })
+                Assert.True(Get<Control>(main, button).Enabled, button);
+        }
+
+        [Fact]
+        public void DoneInSettingsWithNoEntryChosenLeavesUserButtonsOn()
+        {
+            frmMain main = StartAsAdmin();
+            new Dialogs().On<frmSettings>(f => Click(f, "btnDone_Click")).Run(() => Click(main, "btnSettings_Click"));
+            AssertUserButtonsOn(main);
+            AddEntry(main, "MAIL");
+            Assert.Equal(new[] { "MAIL" }, Listed(main));
+        }
+
+        [Fact]
+        public void LoginAfterIdleLogOffTurnsUserButtonsBackOn()
+        {
+            frmMain main = StartAsAdmin();
+            GlobalVariables.IdleTimeout = 2;
+            LogIn(new Dialogs().Ok(), "ann", "pw1").Run(() => Click(main, "idleTimer_Tick"));
+            Assert.Equal("ANN ADMIN", Text(main, "txtCurrentUser"));
+            AssertUserButtonsOn(main);
+            AddEntry(main, "MAIL");
+            Assert.Equal(new[] { "MAIL" }, Listed(main));
+        }
+
         [Fact]
         public void GroupEntryIsSharedWithMembersWhoCannotChangeItsGroup()
         {
