@@ -44,10 +44,13 @@ namespace PasswordVault.Tests
             Assert.Equal("PLEASE LOG IN", Text(main, "txtCurrentUser"));
         }
 
-        static void AssertUserButtonsOn(frmMain main)
+        /// <summary>ADD NEW PASSWORD, EDIT USER and DELETE USER are on, and ADD NEW PASSWORD adds an entry.</summary>
+        static void AssertUserButtonsWork(frmMain main)
         {
             foreach (string button in new[] { "btnAddNewPassword", "btnEditUser", "btnDeleteUser" })
                 Assert.True(Get<Control>(main, button).Enabled, button);
+            AddEntry(main, "MAIL");
+            Assert.Equal(new[] { "MAIL" }, Listed(main));
         }
 
         [Fact]
@@ -55,9 +58,7 @@ namespace PasswordVault.Tests
         {
             frmMain main = StartAsAdmin();
             new Dialogs().On<frmSettings>(f => Click(f, "btnDone_Click")).Run(() => Click(main, "btnSettings_Click"));
-            AssertUserButtonsOn(main);
-            AddEntry(main, "MAIL");
-            Assert.Equal(new[] { "MAIL" }, Listed(main));
+            AssertUserButtonsWork(main);
         }
 
         [Fact]
@@ -67,9 +68,7 @@ namespace PasswordVault.Tests
             GlobalVariables.IdleTimeout = 2;
             LogIn(new Dialogs().Ok(), "ann", "pw1").Run(() => Click(main, "idleTimer_Tick"));
             Assert.Equal("ANN ADMIN", Text(main, "txtCurrentUser"));
-            AssertUserButtonsOn(main);
-            AddEntry(main, "MAIL");
-            Assert.Equal(new[] { "MAIL" }, Listed(main));
+            AssertUserButtonsWork(main);
         }
 
         [Fact]
