@@ -59,18 +59,16 @@ namespace PasswordVault
                         diff = expireDate - DateTime.Now;
 
                         // TimeSpan.Days truncates, so 5 days 23 hours still counts as 5;
-                        // already-expired passwords give zero or negative days and are shown too.
+                        // already-expired passwords give zero or negative days and are shown as expired.
                         if (diff.Days <= 5)
                         {
                             msg = "Password ";
                             msg += ds1.Tables[0].Rows[j]["Description"].ToString();
-                            msg += " is expiring in ";
 
                             int days = diff.Days;
                             // Example: 2 days 4 hours left gives Days 2, reported as 3 day(s).
                             days++; //remainder should be added as a day
-                            msg += days.ToString();
-                            msg += " day(s)";
+                            msg += days > 0 ? " is expiring in " + days + " day(s)" : " has expired";
                             frmMessage frm = new frmMessage(msg, ConstantVariables.MESSAGE_BUTTONS_OK_ONLY);
                             frm.ShowDialog();
                         }

@@ -91,7 +91,7 @@ namespace PasswordVault
         public static string FormatTime(string InTime) 
         {
             int Length = InTime.Length;
-            if (Length < 5) { return "00:00:00"; }
+            if (Length < 5) { InTime = InTime.PadLeft(5, '0'); Length = 5; }
             string AMPM;
             string Seconds = InTime.Substring(Length - 2, 2);
             string Minutes = InTime.Substring(Length - 4, 2);

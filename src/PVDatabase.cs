@@ -411,6 +411,12 @@ namespace PasswordVault
                 _SQLConnection.Dispose();
                 _SQLConnection = null;
             }
+            if (_OleDbConnection != null)
+            {
+                _OleDbConnection.Close();
+                _OleDbConnection.Dispose();
+                _OleDbConnection = null;
+            }
         }
 
     }

@@ -17,13 +17,7 @@ namespace PasswordVault
             string destPath;
             StringBuilder sSql;
 
-            sourcePath = Directory.GetCurrentDirectory();
-            if (!sourcePath.EndsWith("\\"))
-            {
-                sourcePath += "\\";
-            }
-
-            sourcePath += "passwords.mdb";
+            sourcePath = PVDatabase.DatabaseName;
             destPath = GlobalVariables.BackupDir;
 
             if (!Directory.Exists(destPath))

@@ -15,7 +15,7 @@ namespace PasswordVault
             tripleDES.Key = hashMD5.ComputeHash(System.Text.Encoding.ASCII.GetBytes("ENCRYPTION-KEY-PLACEHOLDER"));
             tripleDES.Mode = CipherMode.ECB;
             ICryptoTransform DESEncrypt = tripleDES.CreateEncryptor();
-            Buffer = System.Text.Encoding.ASCII.GetBytes(Plaintext);
+            Buffer = System.Text.Encoding.UTF8.GetBytes(Plaintext);
             string encryptedText = System.Convert.ToBase64String(
                 DESEncrypt.TransformFinalBlock(Buffer, 0, Buffer.Length));
             return encryptedText;
@@ -29,7 +29,7 @@ namespace PasswordVault
             tripleDES.Mode = CipherMode.ECB;
             ICryptoTransform DESDecrypt = tripleDES.CreateDecryptor();
             Buffer = System.Convert.FromBase64String(base64Text);  
-            string decryptedText = System.Text.Encoding.ASCII.GetString(
+            string decryptedText = System.Text.Encoding.UTF8.GetString(
                 DESDecrypt.TransformFinalBlock(Buffer, 0, Buffer.Length));
             return decryptedText;
         }

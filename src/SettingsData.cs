@@ -53,8 +53,10 @@ namespace PasswordVault
                 GlobalVariables.IsRegistered = CommonUtilities.IsRegistered(GlobalVariables.RegistrationCode);
 
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                frmMessage frm = new frmMessage(exception.Message, ConstantVariables.MESSAGE_BUTTONS_OK_ONLY);
+                frm.ShowDialog();
             }
 
 

@@ -60,7 +60,7 @@ namespace PasswordVault
                     _UpdateDS = PVDatabase.GetDataSet(@"test", "Select * from TipOfTheDay");
                     if (_UpdateDS == null)
                     {
-                        PVDatabase.IssueNonQuery("Create Table TipOfTheDay (TipOfTheDayID Counter,TipOfTheDayID Long,TipMessage Text(254),DateLastDisplayed Long,DoNotDisplay Long)");
+                        PVDatabase.IssueNonQuery("Create Table TipOfTheDay (TipOfTheDayID Counter,TipMessage Text(254),DateLastDisplayed Long,DoNotDisplay Long)");
                     }
 
                     _UpdateDS = PVDatabase.GetDataSet(@"test", "Select * from UserGroupIDs");

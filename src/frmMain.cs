@@ -812,6 +812,9 @@ namespace PasswordVault
             frmMessage confirm = new frmMessage(message, (int)DIALOGBUTTONS.OK_AND_CANCEL);
             if (confirm.ShowDialog() == DialogResult.OK)
             {
+                PVDatabase.IssueNonQuery("Delete From PVURLS Where PasswordID IN (Select PasswordID From PVPasswords Where UserID = ?)", GlobalVariables.UserID);
+                PVDatabase.IssueNonQuery("Delete From PVNotes Where PasswordID IN (Select PasswordID From PVPasswords Where UserID = ?)", GlobalVariables.UserID);
+                PVDatabase.IssueNonQuery("Delete From UserGroupIDs Where UserID = ?", GlobalVariables.UserID);
                 StringBuilder sql = new StringBuilder("Delete From PVPasswords Where UserID = ");
                 sql.Append(GlobalVariables.UserID);
                 PVDatabase.IssueNonQuery(sql.ToString());

@@ -69,6 +69,30 @@ namespace PasswordVault.Tests
         }
 
         [Fact]
+        public void BackupCopiesTheVaultThatPasswordsIniNames()
+        {
+            string vault = Path.Combine(Folder, "data", "vault.mdb");
+            Directory.CreateDirectory(Path.GetDirectoryName(vault));
+            File.Move("passwords.mdb", vault);
+            File.WriteAllText("odbc.ini", "[PreferredPOS]\nDriver=SQLite3\nDatabase=" + vault + "\n");
+            File.AppendAllText("passwords.ini", "\nDatabaseName\n" + vault + "\n");
+            string odbcIni = Environment.GetEnvironmentVariable("ODBCINI");
+            Environment.SetEnvironmentVariable("ODBCINI", Path.Combine(Folder, "odbc.ini"));
+            try
+            {
+                frmMain main = StartAsAdmin();
+                GlobalVariables.BackupDir = Path.Combine(Folder, "backups");
+                new Dialogs().Run(() => Click(main, "backupTimer_Tick"));
+                Assert.Equal(new FileInfo(vault).Length, new FileInfo(BackupFile(GlobalVariables.BackupDir)).Length);
+            }
+            finally
+            {
+                PVDatabase.CloseDB();
+                Environment.SetEnvironmentVariable("ODBCINI", odbcIni);
+            }
+        }
+
+        [Fact]
         public void BackupTickRightAfterABackupMakesNoCopy()
         {
             frmMain main = StartAsAdmin();
@@ -84,14 +108,16 @@ namespace PasswordVault.Tests
         }
 
         [Fact]
-        public void StartOnVaultWithoutGroupsTableCreatesIt()
+        public void StartOnVaultWithoutGroupsAndTipTablesCreatesThem()
         {
             PVDatabase.IssueNonQuery("Drop Table PVGroups");
+            PVDatabase.IssueNonQuery("Drop Table TipOfTheDay");
             Assert.Null(PVDatabase.GetDataSet("test", "Select * from PVGroups"));
 
             Start();
 
             Assert.Empty(Rows("Select * from PVGroups"));
+            Assert.Empty(Rows("Select * from TipOfTheDay"));
         }
     }
 }

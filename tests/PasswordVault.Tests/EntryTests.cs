@@ -13,17 +13,18 @@ namespace PasswordVault.Tests
             frmMain main = StartAsAdmin();
             string url = "http://example.invalid/" + new string('u', 280);
             string notes = new string('n', 260) + "it's" + new string('m', 300);
-            AddEntry(main, "BANK", notes, () => Enter(main, "txtURL", url));
+            AddEntry(main, "BANK", notes, () => { Enter(main, "txtURL", url); Enter(main, "txtPassword", "sécret-BÄNK"); });
 
             DataRow row = Rows("Select * from PVPasswords")[0];
             Assert.Equal("BANK", row["Description"]);
             Assert.Equal(Encrypted("login-BANK"), row["UserName"]);
-            Assert.Equal(Encrypted("secret-BANK"), row["UserPWD"]);
+            Assert.Equal(Encrypted("sécret-BÄNK"), row["UserPWD"]);
             Assert.Equal(Encrypted("1234"), row["AccountNumber"]);
             Assert.Equal(2, Rows("Select * from PVURLS").Count);
             Assert.Equal(3, Rows("Select * from PVNotes").Count);
 
             Select(main, "BANK");
+            Assert.Equal("sécret-BÄNK", Text(main, "txtPassword"));
             Assert.Equal(url, Text(main, "txtURL"));
             Assert.Equal(notes, Text(main, "txtNotes"));
         }

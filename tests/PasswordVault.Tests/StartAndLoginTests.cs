@@ -19,6 +19,17 @@ namespace PasswordVault.Tests
         }
 
         [Fact]
+        public void StartOnSettingsRowWithEmptyValueSaysSettingsWereNotRead()
+        {
+            PVDatabase.IssueNonQuery("Insert Into PVSettings (Registration,BackupDir,LastBackupDate) Values('DEMO','backups',NULL)");
+
+            Dialogs d = new Dialogs().Ok().On<frmLogin>(f => Click(f, "btnCancel_Click"));
+            Start(d);
+
+            Assert.Single(d.Messages);
+        }
+
+        [Fact]
         public void RightPasswordShowsUserAndWrongOneIsCountedThreeTimesAtMost()
         {
             frmMain main = StartAsAdmin();
