@@ -25,7 +25,7 @@ namespace PasswordVault
 
         private static OdbcConnection _ODBCConnection = null;
         private static OdbcDataAdapter _ODBCAdapt;
-        private static OdbcCommand _SQLStatement;
+        private static OdbcCommand _ODBCCommand;
 
         private static string _DatabaseUserName;
         private static string _DatabasePassword;
@@ -58,7 +58,7 @@ namespace PasswordVault
             set { _DatabaseServer = value; }
         }
         
-        //Based on list in Configuration.cs.  Types of database servers supported
+        //Based on list in ConstantVariables.cs.  Types of database servers supported
         public static int DBMS
         {
             set { _DBMS = value; }
@@ -76,7 +76,7 @@ namespace PasswordVault
             try
             {
                 string ConnectString;
-                if (_DBMS == 4) //Connect via SQL_Client
+                if (_DBMS == ConstantVariables.MSSQL_SQL_CONNECTION) //Connect via SQL_Client
                 {
                     ConnectString="Server="+_DatabaseServer+";Database="+_DatabaseName+
                         ";User ID="+_DatabaseUserName+";Password="+_DatabasePassword;
@@ -85,12 +85,12 @@ namespace PasswordVault
                     _SQLConnection = new SqlConnection(ConnectString);
                     _SQLConnection.Open();
                 }
-                else if (_DBMS == 1) //Connect via Microsoft_ODBC
+                else if (_DBMS == ConstantVariables.MSACCESS) //Connect via Microsoft_ODBC
                 {
                     // Code 1 connects through a fixed ODBC data source name. Any code other than
                     // 1, 4 and 5 uses the second data source name in the final branch.
                     ConnectString = "DSN=PreferredPOS;UID=" + _DatabaseUserName + ";PWD=" + _DatabasePassword;
-                    _ODBCConnection = new OdbcConnection(ConnectString.ToString());
+                    _ODBCConnection = new OdbcConnection(ConnectString);
                     _ODBCConnection.Open();
                     // The ODBC adapter is created once and kept across connections until CloseDB
                     // releases it.
@@ -99,7 +99,7 @@ namespace PasswordVault
                         _ODBCAdapt = new OdbcDataAdapter();
                     }
                 }
-                else if (_DBMS == 5)//Connect via MicrosoftAccess
+                else if (_DBMS == ConstantVariables.MSACCESS_OLE_DB)//Connect via MicrosoftAccess
                 {
                     // For Access the database name is the file path, and only the password is
                     // sent; the user name is not used.
@@ -111,7 +111,7 @@ namespace PasswordVault
                 else //Connect via SQL_ODBC
                 {
                     ConnectString = "DSN=PreferredPOS_SQL;UID=" + _DatabaseUserName + ";PWD=" + _DatabasePassword;
-                    _ODBCConnection = new OdbcConnection(ConnectString.ToString());
+                    _ODBCConnection = new OdbcConnection(ConnectString);
                     _ODBCConnection.Open();
                     if (_ODBCAdapt == null)
                         _ODBCAdapt = new OdbcDataAdapter();
@@ -142,13 +142,13 @@ namespace PasswordVault
         {
             // This local hides the static field of the same name. The finally block disposes only
             // this local command, while IssueNonQuery keeps using the static one.
-            OdbcCommand _SQLStatement = null;
+            OdbcCommand _ODBCCommand = null;
             _SQLCommand = null;
             _OleDbCommand = null;
 
             // Connections are opened lazily and stay open between calls. Only the command is
             // created fresh each time.
-            if (_DBMS == 4)
+            if (_DBMS == ConstantVariables.MSSQL_SQL_CONNECTION)
             {
                 //Needed to establish a connection before executing SQL Commands
                 if (_SQLConnection == null)
@@ -162,7 +162,7 @@ namespace PasswordVault
                 }
                 _SQLCommand = new SqlCommand();
             }
-            else if (_DBMS == 3 || _DBMS == 1)
+            else if (_DBMS == ConstantVariables.MSSQL || _DBMS == ConstantVariables.MSACCESS)
             {
                 //Needed to establish a connection before executing SQL Commands
                 if (_ODBCConnection == null)
@@ -174,9 +174,9 @@ namespace PasswordVault
                         return null;
                     }
                 }
-				 _SQLStatement = new OdbcCommand();
+				 _ODBCCommand = new OdbcCommand();
              }
-            else if (_DBMS == 5)
+            else if (_DBMS == ConstantVariables.MSACCESS_OLE_DB)
             {
                 //Needed to establish a connection before executing SQL Commands
                 if (_OleDbConnection == null)
@@ -201,7 +201,7 @@ namespace PasswordVault
                 else
                     ds = new DataSet(DataSetName);
 
-                if (_DBMS == 4)
+                if (_DBMS == ConstantVariables.MSSQL_SQL_CONNECTION)
                 {
                     _SQLCommand.CommandText = NameMarkers(SQLQuery, Values);
                     AddValues(_SQLCommand, Values);
@@ -210,25 +210,25 @@ namespace PasswordVault
                     _SQLDataAdapter.SelectCommand = _SQLCommand;
                     _SQLDataAdapter.Fill(ds);
                 }
-				else if (_DBMS == 3 || _DBMS == 1)
+				else if (_DBMS == ConstantVariables.MSSQL || _DBMS == ConstantVariables.MSACCESS)
                 {
-                    _SQLStatement.CommandText = SQLQuery;
-                    AddValues(_SQLStatement, Values);
-                    _SQLStatement.Connection = _ODBCConnection;
+                    _ODBCCommand.CommandText = SQLQuery;
+                    AddValues(_ODBCCommand, Values);
+                    _ODBCCommand.Connection = _ODBCConnection;
                     // The connection object can still exist after being closed, so it is reopened
                     // rather than rebuilt.
                     if (_ODBCConnection.State == ConnectionState.Closed)
                     {
-                        _SQLStatement.Connection.Open();
+                        _ODBCCommand.Connection.Open();
                     }
                     // The adapter is shared and only its SelectCommand is replaced, so the last
                     // query stays attached to it after this call.
-                    _ODBCAdapt.SelectCommand = (OdbcCommand)_SQLStatement;
+                    _ODBCAdapt.SelectCommand = _ODBCCommand;
                     _ODBCAdapt.Fill(ds);
 
                     
                 }
-                else if (_DBMS == 5)
+                else if (_DBMS == ConstantVariables.MSACCESS_OLE_DB)
                 {
 
                     _OleDbCommand.CommandText = SQLQuery;
@@ -256,8 +256,8 @@ namespace PasswordVault
             finally
             {
                 // Commands are disposed here but connections are left open for the next call.
-                if (_SQLStatement != null)
-                    _SQLStatement.Dispose();
+                if (_ODBCCommand != null)
+                    _ODBCCommand.Dispose();
                 if (_SQLCommand != null)
                     _SQLCommand.Dispose();
                 if (_OleDbCommand != null)
@@ -282,7 +282,7 @@ namespace PasswordVault
             int RowsAffected = 0;
             try
             {
-                if (_DBMS == 4)
+                if (_DBMS == ConstantVariables.MSSQL_SQL_CONNECTION)
                 {
                     //Needed to establish a connection before executing SQL Commands
                     if (_SQLConnection == null)
@@ -301,7 +301,7 @@ namespace PasswordVault
                     _SQLCommand.Connection = _SQLConnection;
                     RowsAffected = _SQLCommand.ExecuteNonQuery();
                 }
-                else if (_DBMS == 3 || _DBMS == 1) //SQL or Access via ODBC 
+                else if (_DBMS == ConstantVariables.MSSQL || _DBMS == ConstantVariables.MSACCESS) //SQL or Access via ODBC 
                 {
                     //Needed to establish a connection before executing SQL Commands
                     if (_ODBCConnection == null)
@@ -320,16 +320,16 @@ namespace PasswordVault
                     // The static ODBC command is created once and reused. Only its CommandText
                     // changes, and it stays bound to the connection it was created from until
                     // CloseDB clears it.
-                    if (_SQLStatement == null)
-                        _SQLStatement = _ODBCConnection.CreateCommand(); //Communcate to the database using the generic ODBCConnection and Command Objects
+                    if (_ODBCCommand == null)
+                        _ODBCCommand = _ODBCConnection.CreateCommand(); //Communcate to the database using the generic ODBCConnection and Command Objects
 
-                    _SQLStatement.CommandText = NonQuery;
-                    _SQLStatement.Parameters.Clear();
-                    AddValues(_SQLStatement, Values);
-                    RowsAffected = _SQLStatement.ExecuteNonQuery();
+                    _ODBCCommand.CommandText = NonQuery;
+                    _ODBCCommand.Parameters.Clear();
+                    AddValues(_ODBCCommand, Values);
+                    RowsAffected = _ODBCCommand.ExecuteNonQuery();
 
                 }
-                else if (_DBMS == 5) //Directly communicate with Access via OleDB Objects 
+                else if (_DBMS == ConstantVariables.MSACCESS_OLE_DB) //Directly communicate with Access via OleDB Objects 
                 {
                     //Needed to establish a connection before executing SQL Commands
                     if (_OleDbConnection == null)
@@ -349,10 +349,9 @@ namespace PasswordVault
             }
             catch (Exception ex)
             {
-                // The value 2 is passed to frmMessage as given. The dialog is modal, so this call
-                // blocks until the user dismisses it.
-                frmMessage testEx = new frmMessage(ex.Message, 2);
-                testEx.ShowDialog();
+                // The dialog is modal, so this call blocks until the user dismisses it.
+                frmMessage frm = new frmMessage(ex.Message, ConstantVariables.MESSAGE_BUTTONS_CANCEL_OK);
+                frm.ShowDialog();
                 RowsAffected = -1;
             }
 
@@ -387,10 +386,10 @@ namespace PasswordVault
         //Close all _DB connections which are open and dispose commands 
         public static void CloseDB()
         {
-            if (_SQLStatement != null)
+            if (_ODBCCommand != null)
             {
-                _SQLStatement.Dispose();
-                _SQLStatement = null;
+                _ODBCCommand.Dispose();
+                _ODBCCommand = null;
             }
             if (_ODBCAdapt != null)
             {
