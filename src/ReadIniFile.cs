@@ -24,8 +24,8 @@ namespace PasswordVault
 				PVDatabase.DatabaseServer = "Local host";
 				PVDatabase.DatabaseUserName = "";
 
-				string path = current_dir.ToString() + "\\passwords.ini";
-				using (StreamReader sr = new StreamReader(path.ToString()))
+				string path = current_dir + "\\passwords.ini";
+				using (StreamReader sr = new StreamReader(path))
 				{
 					String element;
 

@@ -51,8 +51,8 @@ namespace PasswordVault
             {
                 // Any failure, including the settings update, is shown to the user and reported as
                 // a failed backup.
-                frmMessage mFrom = new frmMessage(e.Message, 3);
-                mFrom.ShowDialog();
+                frmMessage frm = new frmMessage(e.Message, ConstantVariables.MESSAGE_BUTTONS_OK_ONLY);
+                frm.ShowDialog();
                 return false;
             }
             return true;

@@ -228,7 +228,7 @@ namespace PasswordVault
 					txtLastBackup.Text += CommonUtilities.FormatTime(LBT.ToString());
 				}
 
-				numInterval.Value = (decimal)(int)DS.Tables[0].Rows[0]["BackupInterval"];
+				numInterval.Value = (int)DS.Tables[0].Rows[0]["BackupInterval"];
 
 			}//if we have data to show in the form
 

@@ -100,7 +100,7 @@ namespace PasswordVault
             btnSetExpirationDate.Enabled = false;
             btnEdit.Enabled = false;
             btnDeletePassword.Enabled = false;
-            Text = "Secure Password Storage Version: " + 103.ToString();
+            Text = "Secure Password Storage Version: " + ConstantVariables.VersionNumber;
         }
 
         private void PopulateGroups()
@@ -492,7 +492,7 @@ namespace PasswordVault
                 _Group g = (_Group)cbxGroup.SelectedItem;
                 groupID = g.groupID;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             Security sec = new Security();
